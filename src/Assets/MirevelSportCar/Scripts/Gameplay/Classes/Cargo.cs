@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct Cargo {
+	
+	public void AddToWarehouse() {
+	}
+}

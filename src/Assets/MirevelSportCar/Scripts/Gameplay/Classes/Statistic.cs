@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Statistic : MonoBehaviour {
+	private static Statistic _instance;
+	public int countMission;
+	
+//---------------------------- Static
+
+	public static Statistic Instance {
+		get {
+			if(_instance == null) _instance = new GameObject("Statistic").AddComponent<Statistic>();
+			return _instance;
+		}
+	}
+}

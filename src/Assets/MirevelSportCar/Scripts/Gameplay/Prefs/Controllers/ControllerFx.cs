@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ControllerFx : MonoBehaviour {
+	
+	public FxType[] listType;
+	public GameObject[] listPref;
+	
+	private static ControllerFx _this;
+	
+	void Awake() {
+		_this = this;
+	}
+	
+	void OnDestroy() {
+		_this = null;
+	}
+	
+	public static void Add(FxType t, Vector3 pos) {
+		Instantiate(_this.listPref[(int)t], pos, new Quaternion());
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class FxFireworks : MonoBehaviour {
+	private const float TIMER_TO_NEXT = 0.3f;
+	private const int COUNT_FRAMEWORKS = 3;
+	
+	public GameObject prefFireworks;
+	public AudioClip clipStart;
+	public AudioClip[] clipBoom;
+	
+	private float timer;
+	private int count;
+	
+	private Transform _transform;
+	
+	void Start() {
+		_transform = transform;
+		Sound.Play(clipStart);
+	}
+	
+	void Update() {
+		if((timer -= Time.deltaTime) <= 0) {			
+			Add( GetRnd() );
+		
+			timer = TIMER_TO_NEXT;
+			if(++count >= COUNT_FRAMEWORKS) {
+				Destroy(gameObject);
+			}
+		}
+	}
+	
+	private Vector3 GetRnd() {
+		float y = 3;
+		Vector3 sph = _transform.position + Random.insideUnitSphere;
+		
+		return new Vector3(sph.x, y, sph.z - y);
+	}
+	
+	private void Add(Vector3 pos) {
+		Sound.Play(clipBoom);
+		Instantiate(prefFireworks, pos, new Quaternion());
+	}
+}

@@ -1,0 +1,477 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Profile
+{
+	public enum Keys
+	{
+		FullScreen,
+		ResolutionWidth,
+		ResolutionHeight,
+		VolumeMusic,
+		VolumeSound,
+		ActiveProfile,
+		PlayerName,
+		LevelOpen,
+		LevelEnd,
+		LevelFastEnd,
+		LevelScores,
+		PlayerScores,
+		FirstShowHistory,
+		FirstShowHistorySelectLevel,
+		FirstShowOverFastHistory,
+		EndGame,
+		GameModeFirstOpenPanel,
+		GameModeMulticlick,
+		GameModeNoTime
+	}
+	
+	private const int MAX_PROFILE = 10;
+	public const int MAX_LEVEL = 40;
+	public const string CHEATCODE = "cheatcode";
+
+        	private static void Deffault(Profile.Keys k, bool activePlayer)
+	{	
+		string key = Profile.GetKeyActive(k, activePlayer);
+		if (!PlayerPrefs.HasKey(key))
+		{
+			if (k == Profile.Keys.FullScreen)
+			{
+				Profile.SetBool(k, true, false);
+			}
+			if (k == Profile.Keys.ResolutionWidth)
+			{
+				Profile.SetInt(k, Screen.currentResolution.width, false);
+			}
+			if (k == Profile.Keys.ResolutionHeight)
+			{
+				Profile.SetInt(k, Screen.currentResolution.height, false);
+			}
+			if (k == Profile.Keys.VolumeMusic)
+			{
+				Profile.SetFloat(k, 1f, false);
+			}
+			if (k == Profile.Keys.VolumeSound)
+			{
+				Profile.SetFloat(k, 1f, false);
+			}
+			if (k == Profile.Keys.ActiveProfile)
+			{
+				string playerName = "Player";
+				if (Localization._this != null)
+				{
+					playerName = Localization._this._playerName;
+				}
+				Profile.CreatePlayer(playerName, 0);
+			}
+			if (k == Profile.Keys.GameModeFirstOpenPanel)
+			{
+				Profile.SetBool(k, false, true);
+			}
+			if (k == Profile.Keys.GameModeMulticlick)
+			{
+				Profile.SetBool(k, true, true);
+			}
+			if (k == Profile.Keys.GameModeNoTime)
+			{
+				Profile.SetBool(k, false, true);
+			}
+			if (k == Profile.Keys.FirstShowHistory)
+			{
+				Profile.SetBool(k, false, true);
+			}
+			if (k == Profile.Keys.FirstShowHistorySelectLevel)
+			{
+				Profile.SetBool(k, false, true);
+			}
+			if (k == Profile.Keys.LevelOpen)
+			{
+				Profile.SetLineBool(k, 0, true, 40, true);
+				if (Profile.IsCheatcode())
+				{
+					Profile.Cheatcode();
+				}
+			}
+			if (k == Profile.Keys.LevelEnd)
+			{
+				Profile.SetLineBool(k, 0, false, 40, true);
+			}
+			if (k == Profile.Keys.LevelFastEnd)
+			{
+				Profile.SetLineBool(k, 0, false, 40, true);
+			}
+			if (k == Profile.Keys.LevelScores)
+			{
+				Profile.SetLineInt(k, 0, 0, 40, true);
+			}
+			if (k == Profile.Keys.PlayerScores)
+			{
+				Profile.SetInt(Profile.Keys.PlayerScores, 0, true);
+			}
+			if (k == Profile.Keys.FirstShowOverFastHistory)
+			{
+				Profile.SetBool(k, false, true);
+			}
+		}
+	}
+
+        	public static void SetBool(Profile.Keys k, bool flag, bool activePlayer)
+	{
+		if (flag)
+		{
+			PlayerPrefs.SetInt(Profile.GetKeyActive(k, activePlayer), 1);
+		}
+		else
+		{
+			PlayerPrefs.SetInt(Profile.GetKeyActive(k, activePlayer), 0);
+		}
+	}
+
+        	public static bool GetBool(Profile.Keys k, bool activePlayer)
+	{
+		Profile.Deffault(k, activePlayer);
+		int @int = PlayerPrefs.GetInt(Profile.GetKeyActive(k, activePlayer));
+		if (@int == 1)
+		{
+			return true;
+		}
+		return false;
+	}
+
+        	public static void SetInt(Profile.Keys k, int i, bool activePlayer)
+	{
+		PlayerPrefs.SetInt(Profile.GetKeyActive(k, activePlayer), i);
+	}
+
+        	public static int GetInt(Profile.Keys k, bool activePlayer)
+	{
+		Profile.Deffault(k, activePlayer);
+		return PlayerPrefs.GetInt(Profile.GetKeyActive(k, activePlayer));
+	}
+
+        	public static int GetInt(Profile.Keys k, int id)
+	{
+		string key = Profile.GetKeyActive(k, id);
+		if (!PlayerPrefs.HasKey(key))
+		{
+			return 0;
+		}
+		return PlayerPrefs.GetInt(key);
+	}
+
+        	public static void SetFloat(Profile.Keys k, float f, bool activePlayer)
+	{
+		PlayerPrefs.SetFloat(Profile.GetKeyActive(k, activePlayer), f);
+	}
+
+        	public static float GetFloat(Profile.Keys k, bool activePlayer)
+	{
+		Profile.Deffault(k, activePlayer);
+		return PlayerPrefs.GetFloat(Profile.GetKeyActive(k, activePlayer));
+	}
+
+        	private static string GetKeyName(Profile.Keys k, int nomber)
+	{
+		return nomber.ToString() + "#" + k.ToString();
+	}
+
+        	private static string GetKeyActive(Profile.Keys k, bool activePlayer)
+	{
+		string text = k.ToString();
+		if (activePlayer)
+		{
+			text = Profile.ActiveProfile.ToString() + "#" + k.ToString();
+		}
+		return text;
+	}
+
+        	private static string GetKeyActive(Profile.Keys k, int id)
+	{
+		return id.ToString() + "#" + k.ToString();
+	}
+
+        	public static int ActiveProfile
+	{
+		get
+		{
+			return Profile.GetInt(Profile.Keys.ActiveProfile, false);
+		}
+		set
+		{
+			if (value >= 0 && value < 10)
+			{
+				Profile.SetInt(Profile.Keys.ActiveProfile, value, false);
+			}
+		}
+	}
+
+        	public static string[] GetNames()
+	{
+		Profile.Deffault(Profile.Keys.ActiveProfile, false);
+		string[] array = new string[10];
+		for (int i = 0; i < array.Length; i++)
+		{
+			if (!PlayerPrefs.HasKey(Profile.GetKeyName(Profile.Keys.PlayerName, i)))
+			{
+				array[i] = string.Empty;
+			}
+			else
+			{
+				array[i] = PlayerPrefs.GetString(Profile.GetKeyName(Profile.Keys.PlayerName, i));
+			}
+		}
+		return array;
+	}
+
+        	public static string GetName(int nomberProfile)
+	{
+		return PlayerPrefs.GetString(Profile.GetKeyName(Profile.Keys.PlayerName, nomberProfile));
+	}
+
+        	public static bool NameCorrect(string name)
+	{
+		return name != string.Empty && name.Length > 0;
+	}
+
+        	public static string Name
+	{
+		get
+		{
+			return PlayerPrefs.GetString(Profile.GetKeyName(Profile.Keys.PlayerName, Profile.ActiveProfile));
+		}
+		set
+		{
+			PlayerPrefs.SetString(Profile.GetKeyName(Profile.Keys.PlayerName, Profile.ActiveProfile), value);
+		}
+	}
+
+        	public static void NameRename(int nomberProfile, string newName)
+	{
+		if (Profile.PlayerIs(nomberProfile))
+		{
+			PlayerPrefs.SetString(Profile.GetKeyName(Profile.Keys.PlayerName, nomberProfile), newName);
+		}
+	}
+
+        	public static bool PlayerIs(int nomber)
+	{
+		return PlayerPrefs.HasKey(Profile.GetKeyName(Profile.Keys.PlayerName, nomber));
+	}
+
+        	public static void CreatePlayer(string name, int nomberProfile)
+	{
+		Profile.ActiveProfile = nomberProfile;
+		Profile.Name = name;
+	}
+
+        	public static void SetLineBool(Profile.Keys k, int numId, bool flag, int lengthLine, bool activePlayer)
+	{
+		string keyActive = Profile.GetKeyActive(k, activePlayer);
+		Profile.DeffaultLineBool(k, lengthLine, activePlayer);
+		string @string = PlayerPrefs.GetString(keyActive);
+		string text = string.Empty;
+		for (int i = 0; i < @string.Length; i++)
+		{
+			if (numId != i)
+			{
+				text += @string[i];
+			}
+			else if (flag)
+			{
+				text += "1";
+			}
+			else
+			{
+				text += "0";
+			}
+		}
+		PlayerPrefs.SetString(keyActive, text);
+	}
+
+        	public static bool[] GetLineBool(Profile.Keys k, bool activePlayer)
+	{
+		string keyActive = Profile.GetKeyActive(k, activePlayer);
+		Profile.Deffault(k, activePlayer);
+		string @string = PlayerPrefs.GetString(keyActive);
+		bool[] array = new bool[@string.Length];
+		for (int i = 0; i < array.Length; i++)
+		{
+			if (@string[i].ToString() == "1")
+			{
+				array[i] = true;
+			}
+			else
+			{
+				array[i] = false;
+			}
+		}
+		return array;
+	}
+
+        	private static void DeffaultLineBool(Profile.Keys k, int lengthLine, bool activePlayer)
+	{
+		if (!PlayerPrefs.HasKey(Profile.GetKeyActive(k, activePlayer)))
+		{
+			string text = "0";
+			for (int i = 1; i < lengthLine; i++)
+			{
+				text += "0";
+			}
+			PlayerPrefs.SetString(Profile.GetKeyActive(k, activePlayer), text);
+		}
+	}
+
+        	public static void SetLineInt(Profile.Keys k, int numId, int val, int lengthLine, bool activePlayer)
+	{
+		string keyActive = Profile.GetKeyActive(k, activePlayer);
+		Profile.DeffaultLineInt(k, lengthLine, activePlayer);
+		int[] lineInt = Profile.GetLineInt(k, activePlayer);
+		string text = "s";
+		for (int i = 0; i < lineInt.Length; i++)
+		{
+			if (i != numId)
+			{
+				text += lineInt[i].ToString();
+			}
+			else
+			{
+				text += val;
+			}
+			text += "s";
+		}
+		PlayerPrefs.SetString(keyActive, text);
+	}
+
+        	public static int[] GetLineInt(Profile.Keys k, bool activePlayer)
+	{
+		string keyActive = Profile.GetKeyActive(k, activePlayer);
+		Profile.Deffault(k, activePlayer);
+		string @string = PlayerPrefs.GetString(keyActive);
+		List<int> list = new List<int>();
+		string text = string.Empty;
+		for (int i = 0; i < @string.Length - 1; i++)
+		{
+			if (@string.Substring(i, 1) == "s")
+			{
+				int num = 1;
+				text = string.Empty;
+				while (@string.Substring(i + num, 1) != "s")
+				{
+					text += @string.Substring(i + num, 1);
+					num++;
+				}
+				list.Add(int.Parse(text));
+			}
+		}
+		return list.ToArray();
+	}
+
+        	private static void DeffaultLineInt(Profile.Keys k, int lengthLine, bool activePlayer)
+	{
+		if (!PlayerPrefs.HasKey(Profile.GetKeyActive(k, activePlayer)))
+		{
+			string text = "s0s";
+			for (int i = 1; i < lengthLine; i++)
+			{
+				text += "0s";
+			}
+			PlayerPrefs.SetString(Profile.GetKeyActive(k, activePlayer), text);
+		}
+	}
+
+        	public static void Delete(int nomberProfile)
+	{
+		if (Profile.PlayerIs(nomberProfile))
+		{
+			PlayerPrefs.DeleteKey(Profile.GetKeyName(Profile.Keys.PlayerName, nomberProfile));
+			string text = string.Empty;
+			text = Profile.GetKeyName(Profile.Keys.LevelOpen, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.LevelEnd, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.FirstShowHistory, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.FirstShowHistorySelectLevel, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.FirstShowOverFastHistory, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.EndGame, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.GameModeFirstOpenPanel, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.GameModeMulticlick, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.GameModeNoTime, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.LevelFastEnd, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.LevelScores, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			text = Profile.GetKeyName(Profile.Keys.PlayerScores, nomberProfile);
+			if (PlayerPrefs.HasKey(text))
+			{
+				PlayerPrefs.DeleteKey(text);
+			}
+			if (Profile.ActiveProfile == nomberProfile)
+			{
+				string[] names = Profile.GetNames();
+				for (int i = 0; i < 10; i++)
+				{
+					if (names[i] != string.Empty)
+					{
+						Profile.ActiveProfile = i;
+						break;
+					}
+				}
+			}
+		}
+	}
+
+        
+	public static bool IsCheatcode()
+	{
+		return Profile.Name == Profile.CHEATCODE;
+	}
+
+
+	private static void Cheatcode()
+	{
+		for (int i = 1; i < 40; i++)
+		{
+			Profile.SetLineBool(Profile.Keys.LevelOpen, i, true, 40, true);
+		}
+	}
+}

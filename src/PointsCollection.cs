@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PointsCollection : MonoBehaviour
+{
+	public Vector3[] vectors;
+}
