@@ -11,14 +11,14 @@ public class GameInitializing : UnityEngine.MonoBehaviour
 		{
 			isOneLoad = true;
 			if(!Display.ResolutionIs(Profile.GetInt(
-				Profile.Keys.ResolutionWidth),Profile.GetInt(Profile.Keys.ResolutionHeight)))
+				Profile.Keys.ResolutionWidth, false),Profile.GetInt(Profile.Keys.ResolutionHeight, false)))
 			{
-				Profile.SetInt(Profile.Keys.ResolutionWidth,  800);
-				Profile.SetInt(Profile.Keys.ResolutionHeight, 600);
+				Profile.SetInt(Profile.Keys.ResolutionWidth,  800, false);
+				Profile.SetInt(Profile.Keys.ResolutionHeight, 600, false);
 			}
 			// отображаем экран игрока
-			Display.SetResolution(Profile.GetInt(Profile.Keys.ResolutionWidth),
-			                      Profile.GetInt(Profile.Keys.ResolutionHeight), Profile.GetBool(Profile.Keys.FullScreen));
+			Display.SetResolution(Profile.GetInt(Profile.Keys.ResolutionWidth, false),
+			                      Profile.GetInt(Profile.Keys.ResolutionHeight, false), Profile.GetBool(Profile.Keys.FullScreen, false));
 		}
 		Display.DoReplaceResalution();
 	}

@@ -12,6 +12,7 @@ public class Multilanguage : MonoBehaviour
 	{
 		_this = this;
 		activate = true;
+		Set(Application.systemLanguage);
 	}
 	
 	/// <summary>

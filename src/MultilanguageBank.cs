@@ -10,5 +10,9 @@ public class MultilanguageBank : MonoBehaviour
 	/// </summary>
 	public void Set()
 	{
+		for(int i = 0; i < materials.Length; i++)
+		{
+			materials[i].mainTexture = textures[i];
+		}
 	}
 }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GUIInfo : MonoBehaviour {
+	public static event EventHandler eventUpdate;
+	
+	public static void UpdateEvent() {
+		if(eventUpdate != null) eventUpdate();
+	}
+}
