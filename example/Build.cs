@@ -110,9 +110,12 @@ namespace Example
 			Common();
 			SceneLogo logo = Obj("SceneLogo", 0, 0, 0).AddComponent<SceneLogo>();
 			logo.rendererMat = Picture("Logo", 0, 0, 5, null);
-			logo.listLogo.Add(new Texture("logo studio"));
-			logo.listLogo.Add(new Texture("logo publisher"));
 			logo.scanFile = Directory.Exists(Path.Combine(Application.dataPath, "Logo"));
+			if (!logo.scanFile)
+			{
+				logo.listLogo.Add(new Texture("logo studio"));
+				logo.listLogo.Add(new Texture("logo publisher"));
+			}
 			logo.nexSceneName = Scenes.NameMenu;
 		}
 

@@ -57,6 +57,7 @@ public class Sound : MonoBehaviour
 	private void Awake()
 	{
 		this.useGUILayout = false;
+		Sound.volume = Profile.GetFloat(Profile.Keys.VolumeSound, false);
 	}
 
 	private void Start()
