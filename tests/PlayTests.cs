@@ -140,6 +140,9 @@ public class PlayTests
 		Assert.Contains("BankWood: 0 (red)", Run.Do("click JobSawmill", "look"));
 		Assert.Contains("BankWood: 0\n", Run.Do("wait 1.2", "look"));
 		Assert.Contains("BankWood: 5\n", Run.Do("click JobTrees", "look"));
+		Assert.Equal(1.2f, Host.Find("BankWood").transform.localScale.x, 3);
+		Run.Do("wait 0.5");
+		Assert.Equal(1f, Host.Find("BankWood").transform.localScale.x, 3);
 		string look = Run.Do("click JobSawmill", "look");
 		Assert.Contains("BankWood: 0\n", look);
 		Assert.Contains("BankCash: 5\n", look);
@@ -150,7 +153,12 @@ public class PlayTests
 	public void Goods_Rules_NoGoodsListAndPrices()
 	{
 		Run.Start("Level1");
+		int updates = 0;
+		EventHandler count = () => updates++;
+		GUIInfo.eventUpdate += count;
 		Bank.IncGoods(Goods.Wood, 3);
+		GUIInfo.eventUpdate -= count;
+		Assert.Equal(1, updates);
 		Bank.IncGoods(Goods.Cash, 10);
 		Goods[] g;
 		int[] c;

@@ -18,6 +18,7 @@ public static class Run
 		dir = Path.Combine(Path.GetTempPath(), "railroad-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Program.Setup(Path.Combine(dir, "prefs.txt"), dir, lang);
+		UnityEngine.Random.seed = 1;
 		if (scene != null) Host.Load(scene);
 	}
 

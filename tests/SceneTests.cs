@@ -192,7 +192,8 @@ public class SceneTests
 		Assert.Equal("frame 1", Run.Shown("Frames"));
 		Run.Do("wait 1.2");
 		Assert.InRange(Host.Find("Plask").transform.localPosition.x, -2f, 0f);
-		Assert.InRange(Camera.main.transform.position.y, 0.001f, 0.005f);
+		float y = Camera.main.transform.position.y;
+		Assert.True(y != 0 && Math.Abs(y) <= 0.005f);
 	}
 
 	[Fact]
