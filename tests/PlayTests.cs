@@ -4,14 +4,20 @@ using Xunit;
 
 public class PlayTests
 {
+	// the first start of the program, with a resolution saved
+	private static void StartWithSavedResolution(int width, int height)
+	{
+		Run.Start();
+		Profile.SetInt(Profile.Keys.ResolutionWidth, width, false);
+		Profile.SetInt(Profile.Keys.ResolutionHeight, height, false);
+		Run.Static(typeof(GameInitializing), "isOneLoad", false);
+		Host.Load("Logo");
+	}
+
 	[Fact]
 	public void Start_AppliesSavedResolutionAndLogosLeadToMenu()
 	{
-		Run.Start();
-		Profile.SetInt(Profile.Keys.ResolutionWidth, 1280, false);
-		Profile.SetInt(Profile.Keys.ResolutionHeight, 1024, false);
-		Run.Static(typeof(GameInitializing), "isOneLoad", false);
-		Host.Load("Logo");
+		StartWithSavedResolution(1280, 1024);
 		Assert.Equal(1280, Screen.width);
 		Assert.Equal(1024, Screen.height);
 		Assert.Contains("Logo: texture logo studio", Run.Do("wait 1", "look"));
@@ -23,11 +29,7 @@ public class PlayTests
 	[Fact]
 	public void Start_Rules_UnknownResolutionKeyAndLogoFiles()
 	{
-		Run.Start();
-		Profile.SetInt(Profile.Keys.ResolutionWidth, 2560, false);
-		Profile.SetInt(Profile.Keys.ResolutionHeight, 1080, false);
-		Run.Static(typeof(GameInitializing), "isOneLoad", false);
-		Host.Load("Logo");
+		StartWithSavedResolution(2560, 1080);
 		Assert.Equal(800, Screen.width);
 		Assert.Equal(600, Profile.GetInt(Profile.Keys.ResolutionHeight, false));
 

@@ -45,7 +45,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public float distance;
 	}
 
 	public static class Physics
@@ -66,7 +65,6 @@ namespace UnityEngine
 					best = t;
 					found = true;
 					hitInfo.transform = g.transform;
-					hitInfo.distance = t;
 				}
 			}
 			return found;
