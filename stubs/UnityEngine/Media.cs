@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			time = 0;
 			if (clip != null) Host.played.Add(name + ": " + clip.name);
 		}
 
