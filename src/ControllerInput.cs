@@ -66,8 +66,8 @@ public class ControllerInput : MonoBehaviour
 			_anyClcik = Input.anyKey;
 		}
 		else{
+			TouchCikl();
 			_anyClcik = touchTrue;
-			MouseCikl();
 		}
 		UpdateMGUI();
 	}

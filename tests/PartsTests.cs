@@ -109,6 +109,16 @@ public class PartsTests
 		Assert.Null(Run.Shown("Description"));
 		Assert.True(outs >= 1);
 		Assert.False(ControllerInput.IsMGUIContat);
+
+		// touch mode: a tap on the button pushes it, with the mouse away, and counts as a key
+		Run.Do("hover Button");
+		Vector3 tap = Host.mouse;
+		Run.Do("hover Far");
+		Run.Get<ControllerInput>("ControllerInput").touchMode = true;
+		Host.touches = new[] { new Touch { position = new Vector2(tap.x, tap.y), phase = TouchPhase.Began } };
+		Host.Frame(0.02f);
+		Assert.Equal(2, pushes);
+		Assert.True(ControllerInput.AnyKey);
 	}
 
 	[Fact]

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -210,7 +215,7 @@ public class SceneTests
 	public void Banners_ListReadAndEachBannerOnARenderer()
 	{
 		Run.Start();
-		string folder = Path.Combine(Run.dir, "c:", "0Site", "DataGames", "Win8", "Banners100x50");
+		string folder = Path.Combine(Run.dir, "DataGames", "Win8", "Banners100x50");
 		Directory.CreateDirectory(folder);
 		File.WriteAllText(Path.Combine(folder, "_banners.dat"), "one.png\nhttp://one\n[OK]\nskip.png\nhttp://skip\n[NO]\ntwo.png\nhttp://two\n[OK]\nend\nend\n[END]\nthree.png\nhttp://three\n[OK]\n");
 		File.WriteAllText(Path.Combine(folder, "one.png"), "png");
@@ -225,8 +230,12 @@ public class SceneTests
 			banners.dataSizeY = 50;
 			renders = new[] { Build.Picture("Banner1", 0, 0, 5, null), Build.Picture("Banner2", 1, 0, 5, null) };
 		});
-		string cwd = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(Run.dir);
+		// the games' web server is this machine: a proxy setting points the game's address at it
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		Task.Run(() => { try { while (true) Answer(server.AcceptTcpClient(), Run.dir); } catch (SocketException) { } });
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
 		try
 		{
 			banners.Activate(renders);
@@ -235,7 +244,6 @@ public class SceneTests
 			Assert.Equal("texture two", Run.Shown("Banner2"));
 
 			// no list: nothing is loaded
-			Directory.SetCurrentDirectory(Path.GetTempPath());
 			OurGamesBanners none = Build.Obj("None", 0, 0, 0).AddComponent<OurGamesBanners>();
 			none.Activate(renders);
 			Run.Do("wait 0.2");
@@ -243,7 +251,23 @@ public class SceneTests
 		}
 		finally
 		{
-			Directory.SetCurrentDirectory(cwd);
+			HttpClient.DefaultProxy = proxy;
+			server.Stop();
+		}
+	}
+
+	// answers one request with the file under root at the address's path
+	private static void Answer(TcpClient client, string root)
+	{
+		using (client)
+		using (NetworkStream stream = client.GetStream())
+		{
+			StreamReader reader = new StreamReader(stream);
+			string file = Path.Combine(root, new Uri(reader.ReadLine().Split(' ')[1]).AbsolutePath.TrimStart('/'));
+			while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+			byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+			stream.Write(Encoding.ASCII.GetBytes((File.Exists(file) ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+			stream.Write(body);
 		}
 	}
 

@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && Host.button; }
 		public static bool anyKey { get { return Host.key || Host.button; } }
 		public static bool anyKeyDown { get { return Host.key || GetMouseButtonDown(0); } }
-		public static Touch[] touches { get { return new Touch[0]; } }
+		public static Touch[] touches { get { return Host.touches; } }
 	}
 
 	public struct Resolution

@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: the host part that the start and the tests use to run frames,
-// load scenes, set the mouse and keys and make prefabs.
+// load scenes, set the mouse, touches and keys and make prefabs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +19,7 @@ namespace UnityEngine
 		public static string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "GUI" };
 		public static Vector3 mouse;
 		public static bool button, key;
+		public static Touch[] touches = new Touch[0];
 		internal static bool buttonBefore;
 		internal static string loadRequest;
 		public static bool quit;
@@ -53,6 +54,7 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Time.realtimeSinceStartup = Time.time = Time.timeSinceLevelLoad = 0;
 			button = buttonBefore = key = quit = false;
+			touches = new Touch[0];
 			loadRequest = null;
 			played.Clear();
 			labels.Clear();

@@ -1,7 +1,9 @@
 // A stand-in for the Unity engine: sound sources that record what they play, animations along position keys,
-// particle systems and WWW reading local files.
+// particle systems and WWW reading local files and web addresses.
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 
 namespace UnityEngine
 {
@@ -116,7 +118,7 @@ namespace UnityEngine
 		public void Clear(bool withChildren) { }
 	}
 
-	// file:// addresses and plain paths are read from disk at once
+	// http:// addresses are fetched, file:// addresses and plain paths read from disk, at once
 	public class WWW
 	{
 		public bool isDone = true;
@@ -126,6 +128,21 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
+			if (url.StartsWith("http://"))
+			{
+				try
+				{
+					using (HttpClient client = new HttpClient())
+					using (HttpResponseMessage response = client.GetAsync(url).Result)
+					{
+						if (!response.IsSuccessStatusCode) { error = (int)response.StatusCode + ": " + url; return; }
+						text = response.Content.ReadAsStringAsync().Result;
+						texture = new Texture(Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath));
+					}
+				}
+				catch (Exception e) { error = e.Message; }
+				return;
+			}
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			if (File.Exists(path))
 			{

@@ -142,7 +142,7 @@ public class OurGamesBanners : MonoBehaviour
 		get
 		{
 			return
-				"c:/0Site/DataGames/"
+				DATA_URL
 					+(Platforms)platform+
 						DATA_URL2+
 							dataSizeX+
@@ -158,7 +158,7 @@ public class OurGamesBanners : MonoBehaviour
 		get
 		{
 			return
-				"c:/0Site/DataGames/"
+				DATA_URL
 					+platform+
 						DATA_URL2+
 							dataSizeX+

@@ -36,7 +36,7 @@ public class MGUINumberCollectionLine : MonoBehaviour
 
 	public void SetNumber(int num)
 	{
-		string s=num.ToString();
+		string s=(num<0?0:num).ToString();
 		Set(s);
 	}
 	
