@@ -265,8 +265,9 @@ public class SceneTests
 			StreamReader reader = new StreamReader(stream);
 			string file = Path.Combine(root, new Uri(reader.ReadLine().Split(' ')[1]).AbsolutePath.TrimStart('/'));
 			while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-			byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
-			stream.Write(Encoding.ASCII.GetBytes((File.Exists(file) ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+			bool found = File.Exists(file);
+			byte[] body = found ? File.ReadAllBytes(file) : new byte[0];
+			stream.Write(Encoding.ASCII.GetBytes((found ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
 			stream.Write(body);
 		}
 	}
