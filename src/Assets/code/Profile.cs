@@ -30,7 +30,7 @@ public static class Profile
 	public const int MAX_LEVEL = 40;
 	public const string CHEATCODE = "cheatcode";
 
-        	private static void Deffault(Profile.Keys k, bool activePlayer)
+	private static void Deffault(Profile.Keys k, bool activePlayer)
 	{	
 		string key = Profile.GetKeyActive(k, activePlayer);
 		if (!PlayerPrefs.HasKey(key))
@@ -86,7 +86,7 @@ public static class Profile
 			}
 			if (k == Profile.Keys.LevelOpen)
 			{
-				Profile.SetLineBool(k, 0, true, 40, true);
+				Profile.SetLineBool(k, 0, true, Profile.MAX_LEVEL, true);
 				if (Profile.IsCheatcode())
 				{
 					Profile.Cheatcode();
@@ -94,15 +94,15 @@ public static class Profile
 			}
 			if (k == Profile.Keys.LevelEnd)
 			{
-				Profile.SetLineBool(k, 0, false, 40, true);
+				Profile.SetLineBool(k, 0, false, Profile.MAX_LEVEL, true);
 			}
 			if (k == Profile.Keys.LevelFastEnd)
 			{
-				Profile.SetLineBool(k, 0, false, 40, true);
+				Profile.SetLineBool(k, 0, false, Profile.MAX_LEVEL, true);
 			}
 			if (k == Profile.Keys.LevelScores)
 			{
-				Profile.SetLineInt(k, 0, 0, 40, true);
+				Profile.SetLineInt(k, 0, 0, Profile.MAX_LEVEL, true);
 			}
 			if (k == Profile.Keys.PlayerScores)
 			{
@@ -115,7 +115,7 @@ public static class Profile
 		}
 	}
 
-        	public static void SetBool(Profile.Keys k, bool flag, bool activePlayer)
+	public static void SetBool(Profile.Keys k, bool flag, bool activePlayer)
 	{
 		if (flag)
 		{
@@ -127,29 +127,29 @@ public static class Profile
 		}
 	}
 
-        	public static bool GetBool(Profile.Keys k, bool activePlayer)
+	public static bool GetBool(Profile.Keys k, bool activePlayer)
 	{
 		Profile.Deffault(k, activePlayer);
-		int @int = PlayerPrefs.GetInt(Profile.GetKeyActive(k, activePlayer));
-		if (@int == 1)
+		int value = PlayerPrefs.GetInt(Profile.GetKeyActive(k, activePlayer));
+		if (value == 1)
 		{
 			return true;
 		}
 		return false;
 	}
 
-        	public static void SetInt(Profile.Keys k, int i, bool activePlayer)
+	public static void SetInt(Profile.Keys k, int i, bool activePlayer)
 	{
 		PlayerPrefs.SetInt(Profile.GetKeyActive(k, activePlayer), i);
 	}
 
-        	public static int GetInt(Profile.Keys k, bool activePlayer)
+	public static int GetInt(Profile.Keys k, bool activePlayer)
 	{
 		Profile.Deffault(k, activePlayer);
 		return PlayerPrefs.GetInt(Profile.GetKeyActive(k, activePlayer));
 	}
 
-        	public static int GetInt(Profile.Keys k, int id)
+	public static int GetInt(Profile.Keys k, int id)
 	{
 		string key = Profile.GetKeyActive(k, id);
 		if (!PlayerPrefs.HasKey(key))
@@ -159,38 +159,38 @@ public static class Profile
 		return PlayerPrefs.GetInt(key);
 	}
 
-        	public static void SetFloat(Profile.Keys k, float f, bool activePlayer)
+	public static void SetFloat(Profile.Keys k, float f, bool activePlayer)
 	{
 		PlayerPrefs.SetFloat(Profile.GetKeyActive(k, activePlayer), f);
 	}
 
-        	public static float GetFloat(Profile.Keys k, bool activePlayer)
+	public static float GetFloat(Profile.Keys k, bool activePlayer)
 	{
 		Profile.Deffault(k, activePlayer);
 		return PlayerPrefs.GetFloat(Profile.GetKeyActive(k, activePlayer));
 	}
 
-        	private static string GetKeyName(Profile.Keys k, int nomber)
+	private static string GetKeyName(Profile.Keys k, int nomber)
 	{
 		return nomber.ToString() + "#" + k.ToString();
 	}
 
-        	private static string GetKeyActive(Profile.Keys k, bool activePlayer)
+	private static string GetKeyActive(Profile.Keys k, bool activePlayer)
 	{
-		string text = k.ToString();
+		string key = k.ToString();
 		if (activePlayer)
 		{
-			text = Profile.ActiveProfile.ToString() + "#" + k.ToString();
+			key = Profile.ActiveProfile.ToString() + "#" + k.ToString();
 		}
-		return text;
+		return key;
 	}
 
-        	private static string GetKeyActive(Profile.Keys k, int id)
+	private static string GetKeyActive(Profile.Keys k, int id)
 	{
 		return id.ToString() + "#" + k.ToString();
 	}
 
-        	public static int ActiveProfile
+	public static int ActiveProfile
 	{
 		get
 		{
@@ -198,42 +198,42 @@ public static class Profile
 		}
 		set
 		{
-			if (value >= 0 && value < 10)
+			if (value >= 0 && value < Profile.MAX_PROFILE)
 			{
 				Profile.SetInt(Profile.Keys.ActiveProfile, value, false);
 			}
 		}
 	}
 
-        	public static string[] GetNames()
+	public static string[] GetNames()
 	{
 		Profile.Deffault(Profile.Keys.ActiveProfile, false);
-		string[] array = new string[10];
-		for (int i = 0; i < array.Length; i++)
+		string[] names = new string[Profile.MAX_PROFILE];
+		for (int i = 0; i < names.Length; i++)
 		{
 			if (!PlayerPrefs.HasKey(Profile.GetKeyName(Profile.Keys.PlayerName, i)))
 			{
-				array[i] = string.Empty;
+				names[i] = string.Empty;
 			}
 			else
 			{
-				array[i] = PlayerPrefs.GetString(Profile.GetKeyName(Profile.Keys.PlayerName, i));
+				names[i] = PlayerPrefs.GetString(Profile.GetKeyName(Profile.Keys.PlayerName, i));
 			}
 		}
-		return array;
+		return names;
 	}
 
-        	public static string GetName(int nomberProfile)
+	public static string GetName(int nomberProfile)
 	{
 		return PlayerPrefs.GetString(Profile.GetKeyName(Profile.Keys.PlayerName, nomberProfile));
 	}
 
-        	public static bool NameCorrect(string name)
+	public static bool NameCorrect(string name)
 	{
 		return name != string.Empty && name.Length > 0;
 	}
 
-        	public static string Name
+	public static string Name
 	{
 		get
 		{
@@ -245,7 +245,7 @@ public static class Profile
 		}
 	}
 
-        	public static void NameRename(int nomberProfile, string newName)
+	public static void NameRename(int nomberProfile, string newName)
 	{
 		if (Profile.PlayerIs(nomberProfile))
 		{
@@ -253,202 +253,201 @@ public static class Profile
 		}
 	}
 
-        	public static bool PlayerIs(int nomber)
+	public static bool PlayerIs(int nomber)
 	{
 		return PlayerPrefs.HasKey(Profile.GetKeyName(Profile.Keys.PlayerName, nomber));
 	}
 
-        	public static void CreatePlayer(string name, int nomberProfile)
+	public static void CreatePlayer(string name, int nomberProfile)
 	{
 		Profile.ActiveProfile = nomberProfile;
 		Profile.Name = name;
 	}
 
-        	public static void SetLineBool(Profile.Keys k, int numId, bool flag, int lengthLine, bool activePlayer)
+	public static void SetLineBool(Profile.Keys k, int numId, bool flag, int lengthLine, bool activePlayer)
 	{
 		string keyActive = Profile.GetKeyActive(k, activePlayer);
 		Profile.DeffaultLineBool(k, lengthLine, activePlayer);
-		string @string = PlayerPrefs.GetString(keyActive);
-		string text = string.Empty;
-		for (int i = 0; i < @string.Length; i++)
+		string line = PlayerPrefs.GetString(keyActive);
+		string newLine = string.Empty;
+		for (int i = 0; i < line.Length; i++)
 		{
 			if (numId != i)
 			{
-				text += @string[i];
+				newLine += line[i];
 			}
 			else if (flag)
 			{
-				text += "1";
+				newLine += "1";
 			}
 			else
 			{
-				text += "0";
+				newLine += "0";
 			}
 		}
-		PlayerPrefs.SetString(keyActive, text);
+		PlayerPrefs.SetString(keyActive, newLine);
 	}
 
-        	public static bool[] GetLineBool(Profile.Keys k, bool activePlayer)
+	public static bool[] GetLineBool(Profile.Keys k, bool activePlayer)
 	{
 		string keyActive = Profile.GetKeyActive(k, activePlayer);
 		Profile.Deffault(k, activePlayer);
-		string @string = PlayerPrefs.GetString(keyActive);
-		bool[] array = new bool[@string.Length];
-		for (int i = 0; i < array.Length; i++)
+		string line = PlayerPrefs.GetString(keyActive);
+		bool[] values = new bool[line.Length];
+		for (int i = 0; i < values.Length; i++)
 		{
-			if (@string[i].ToString() == "1")
+			if (line[i].ToString() == "1")
 			{
-				array[i] = true;
+				values[i] = true;
 			}
 			else
 			{
-				array[i] = false;
+				values[i] = false;
 			}
 		}
-		return array;
+		return values;
 	}
 
-        	private static void DeffaultLineBool(Profile.Keys k, int lengthLine, bool activePlayer)
+	private static void DeffaultLineBool(Profile.Keys k, int lengthLine, bool activePlayer)
 	{
 		if (!PlayerPrefs.HasKey(Profile.GetKeyActive(k, activePlayer)))
 		{
-			string text = "0";
+			string line = "0";
 			for (int i = 1; i < lengthLine; i++)
 			{
-				text += "0";
+				line += "0";
 			}
-			PlayerPrefs.SetString(Profile.GetKeyActive(k, activePlayer), text);
+			PlayerPrefs.SetString(Profile.GetKeyActive(k, activePlayer), line);
 		}
 	}
 
-        	public static void SetLineInt(Profile.Keys k, int numId, int val, int lengthLine, bool activePlayer)
+	public static void SetLineInt(Profile.Keys k, int numId, int val, int lengthLine, bool activePlayer)
 	{
 		string keyActive = Profile.GetKeyActive(k, activePlayer);
 		Profile.DeffaultLineInt(k, lengthLine, activePlayer);
 		int[] lineInt = Profile.GetLineInt(k, activePlayer);
-		string text = "s";
+		string line = "s";
 		for (int i = 0; i < lineInt.Length; i++)
 		{
 			if (i != numId)
 			{
-				text += lineInt[i].ToString();
+				line += lineInt[i].ToString();
 			}
 			else
 			{
-				text += val;
+				line += val;
 			}
-			text += "s";
+			line += "s";
 		}
-		PlayerPrefs.SetString(keyActive, text);
+		PlayerPrefs.SetString(keyActive, line);
 	}
 
-        	public static int[] GetLineInt(Profile.Keys k, bool activePlayer)
+	public static int[] GetLineInt(Profile.Keys k, bool activePlayer)
 	{
 		string keyActive = Profile.GetKeyActive(k, activePlayer);
 		Profile.Deffault(k, activePlayer);
-		string @string = PlayerPrefs.GetString(keyActive);
+		string line = PlayerPrefs.GetString(keyActive);
 		List<int> list = new List<int>();
-		string text = string.Empty;
-		for (int i = 0; i < @string.Length - 1; i++)
+		string number = string.Empty;
+		for (int i = 0; i < line.Length - 1; i++)
 		{
-			if (@string.Substring(i, 1) == "s")
+			if (line.Substring(i, 1) == "s")
 			{
-				int num = 1;
-				text = string.Empty;
-				while (@string.Substring(i + num, 1) != "s")
+				int offset = 1;
+				number = string.Empty;
+				while (line.Substring(i + offset, 1) != "s")
 				{
-					text += @string.Substring(i + num, 1);
-					num++;
+					number += line.Substring(i + offset, 1);
+					offset++;
 				}
-				list.Add(int.Parse(text));
+				list.Add(int.Parse(number));
 			}
 		}
 		return list.ToArray();
 	}
 
-        	private static void DeffaultLineInt(Profile.Keys k, int lengthLine, bool activePlayer)
+	private static void DeffaultLineInt(Profile.Keys k, int lengthLine, bool activePlayer)
 	{
 		if (!PlayerPrefs.HasKey(Profile.GetKeyActive(k, activePlayer)))
 		{
-			string text = "s0s";
+			string line = "s0s";
 			for (int i = 1; i < lengthLine; i++)
 			{
-				text += "0s";
+				line += "0s";
 			}
-			PlayerPrefs.SetString(Profile.GetKeyActive(k, activePlayer), text);
+			PlayerPrefs.SetString(Profile.GetKeyActive(k, activePlayer), line);
 		}
 	}
 
-        	public static void Delete(int nomberProfile)
+	public static void Delete(int nomberProfile)
 	{
 		if (Profile.PlayerIs(nomberProfile))
 		{
 			PlayerPrefs.DeleteKey(Profile.GetKeyName(Profile.Keys.PlayerName, nomberProfile));
-			string text = string.Empty;
-			text = Profile.GetKeyName(Profile.Keys.LevelOpen, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			string key = Profile.GetKeyName(Profile.Keys.LevelOpen, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.LevelEnd, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.LevelEnd, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.FirstShowHistory, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.FirstShowHistory, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.FirstShowHistorySelectLevel, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.FirstShowHistorySelectLevel, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.FirstShowOverFastHistory, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.FirstShowOverFastHistory, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.EndGame, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.EndGame, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.GameModeFirstOpenPanel, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.GameModeFirstOpenPanel, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.GameModeMulticlick, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.GameModeMulticlick, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.GameModeNoTime, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.GameModeNoTime, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.LevelFastEnd, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.LevelFastEnd, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.LevelScores, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.LevelScores, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
-			text = Profile.GetKeyName(Profile.Keys.PlayerScores, nomberProfile);
-			if (PlayerPrefs.HasKey(text))
+			key = Profile.GetKeyName(Profile.Keys.PlayerScores, nomberProfile);
+			if (PlayerPrefs.HasKey(key))
 			{
-				PlayerPrefs.DeleteKey(text);
+				PlayerPrefs.DeleteKey(key);
 			}
 			if (Profile.ActiveProfile == nomberProfile)
 			{
 				string[] names = Profile.GetNames();
-				for (int i = 0; i < 10; i++)
+				for (int i = 0; i < Profile.MAX_PROFILE; i++)
 				{
 					if (names[i] != string.Empty)
 					{
@@ -460,7 +459,7 @@ public static class Profile
 		}
 	}
 
-        
+
 	public static bool IsCheatcode()
 	{
 		return Profile.Name == Profile.CHEATCODE;
@@ -469,9 +468,9 @@ public static class Profile
 
 	private static void Cheatcode()
 	{
-		for (int i = 1; i < 40; i++)
+		for (int i = 1; i < Profile.MAX_LEVEL; i++)
 		{
-			Profile.SetLineBool(Profile.Keys.LevelOpen, i, true, 40, true);
+			Profile.SetLineBool(Profile.Keys.LevelOpen, i, true, Profile.MAX_LEVEL, true);
 		}
 	}
 }
