@@ -30,11 +30,11 @@ public class Music : MonoBehaviour
 				this.levelVolume = value;
 				this.volume = value;
 				this.audio.volume = value;
-				if ((double)value <= 0.1 && !this.audio.mute)
+				if (value <= 0.1 && !this.audio.mute)
 				{
 					this.Mute = true;
 				}
-				if ((double)value > 0.1 && this.audio.mute)
+				if (value > 0.1 && this.audio.mute)
 				{
 					this.Mute = false;
 				}
@@ -99,8 +99,7 @@ public class Music : MonoBehaviour
 					this.smoothPlay = !this.smoothPlay;
 					if (this.replaceRndTime)
 					{
-						float length = this.clipFoReplace.length;
-						this.audio.time = UnityEngine.Random.Range(0f, length);
+						this.audio.time = UnityEngine.Random.Range(0f, this.clipFoReplace.length);
 					}
 					this.clipFoReplace = null;
 				}
@@ -118,8 +117,7 @@ public class Music : MonoBehaviour
 		this.smoothPlay = true;
 		if (rndTimeStart)
 		{
-			float length = clip.length;
-			this.audio.time = UnityEngine.Random.Range(0f, length);
+			this.audio.time = UnityEngine.Random.Range(0f, clip.length);
 		}
 	}
 

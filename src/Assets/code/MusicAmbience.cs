@@ -28,11 +28,11 @@ public class MusicAmbience : MonoBehaviour
 			if (value <= 1f && value >= 0f)
 			{
 				this.audio.volume = value;
-				if ((double)value <= 0.1 && !this.audio.mute)
+				if (value <= 0.1 && !this.audio.mute)
 				{
 					this.Mute = true;
 				}
-				if ((double)value > 0.1 && this.audio.mute)
+				if (value > 0.1 && this.audio.mute)
 				{
 					this.Mute = false;
 				}
@@ -70,8 +70,7 @@ public class MusicAmbience : MonoBehaviour
 	{
 		this.playing = true;
 		this.audio.clip = clip;
-		float length = clip.length;
-		this.audio.time = UnityEngine.Random.Range(0f, length);
+		this.audio.time = UnityEngine.Random.Range(0f, clip.length);
 		this.audio.Play();
 	}
 }

@@ -68,48 +68,44 @@ public class Sound : MonoBehaviour
 
 	public static void Play(SoundBase clip)
 	{
-		AudioClip audio = ControllerSound._this.soundBase[(int)clip];
-		Sound.Play(audio, 0.05f);
+		Sound.Play(ControllerSound._this.soundBase[(int)clip], Sound.PAUSE_DEFAULT);
 	}
 
 	public static void Play(SoundBase[] clips)
 	{
-		int num = UnityEngine.Random.Range(0, clips.Length);
-		AudioClip audio = ControllerSound._this.soundBase[(int)clips[num]];
-		Sound.Play(audio, 0.05f);
+		Sound.Play(ControllerSound._this.soundBase[(int)clips[UnityEngine.Random.Range(0, clips.Length)]], Sound.PAUSE_DEFAULT);
 	}
 
 	public static void Play(AudioClip clip)
 	{
-		Sound.Play(clip, 0.05f);
+		Sound.Play(clip, Sound.PAUSE_DEFAULT);
 	}
 
 	public static void Play(AudioClip[] clips)
 	{
-		int num = UnityEngine.Random.Range(0, clips.Length);
-		Sound.Play(clips[num], 0.05f);
+		Sound.Play(clips[UnityEngine.Random.Range(0, clips.Length)], Sound.PAUSE_DEFAULT);
 	}
 
 	public static void Play(AudioClip audio, float pause)
 	{
-		bool flag = false;
+		bool play = false;
 		if (Sound.instance.pauseSound.ContainsKey(audio))
 		{
 			if (Time.realtimeSinceStartup > Sound.instance.pauseSound[audio] + pause)
 			{
-				flag = true;
+				play = true;
 				Sound.instance.pauseSound.Remove(audio);
 			}
 		}
 		else
 		{
-			flag = true;
+			play = true;
 		}
-		if ((double)Sound.volume <= 0.1)
+		if (Sound.volume <= 0.1)
 		{
-			flag = false;
+			play = false;
 		}
-		if (flag)
+		if (play)
 		{
 			if (!Sound.instance.pauseSound.ContainsKey(audio))
 			{
