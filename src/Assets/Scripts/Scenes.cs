@@ -20,7 +20,7 @@ public class Scenes {
         {
             ScreenFade.SwitchScene(Scenes.NameMenu, true);
         }
-        else if (nomberLevel == 40)
+        else if (nomberLevel == Profile.MAX_LEVEL)
         {
             ScreenFade.SwitchScene(NameFinalFirst, true);
         }
@@ -39,21 +39,21 @@ public class Scenes {
 	
 		int l = GetNomberLevel();
 
-		Profile.SetLineBool(Profile.Keys.LevelEnd,l - 1,true,40,true);
+		Profile.SetLineBool(Profile.Keys.LevelEnd,l - 1,true,Profile.MAX_LEVEL,true);
 
 
 
-		if(l != 40 && !Profile.GetLineBool(Profile.Keys.LevelOpen,true)[l])
-			Profile.SetLineBool(Profile.Keys.LevelOpen,l,true,40,true);
+		if(l != Profile.MAX_LEVEL && !Profile.GetLineBool(Profile.Keys.LevelOpen,true)[l])
+			Profile.SetLineBool(Profile.Keys.LevelOpen,l,true,Profile.MAX_LEVEL,true);
 
 		if(!Profile.GetBool(Profile.Keys.GameModeNoTime,true) || l == 1){
             if (!Profile.GetLineBool(Profile.Keys.LevelFastEnd, true)[l - 1] && !GUILevelTimer.GetRedZone())
-                Profile.SetLineBool(Profile.Keys.LevelFastEnd, l - 1, true, 40, true);
+                Profile.SetLineBool(Profile.Keys.LevelFastEnd, l - 1, true, Profile.MAX_LEVEL, true);
 
         }
 
 		if(Scores.IsLevelRecord()){
-			Profile.SetLineInt(Profile.Keys.LevelScores,l - 1,Scores.GetScoresOnThisLevel(),40,true);
+			Profile.SetLineInt(Profile.Keys.LevelScores,l - 1,Scores.GetScoresOnThisLevel(),Profile.MAX_LEVEL,true);
 			Profile.SetInt(Profile.Keys.PlayerScores,Scores.GetGlobalScores(),true);
 
 		}
@@ -74,7 +74,7 @@ public class Scenes {
                 levelsIsActive++;
         }
 
-        if (levelsIsActive >= 40)
+        if (levelsIsActive >= Profile.MAX_LEVEL)
             return true;
 
         return false;

@@ -143,7 +143,7 @@ public class OurGamesBanners : MonoBehaviour
 		{
 			return
 				DATA_URL
-					+(Platforms)platform+
+					+platform+
 						DATA_URL2+
 							dataSizeX+
 								"x"+

@@ -169,13 +169,13 @@ public class GUICongratulations : MonoBehaviour {
 	}
 	
 	private void ScanScores() {		
-		numberTo[0] = (float)Scores.GetScores(ScoresType.Level);
-		numberTo[1] = (float)Scores.GetScores(ScoresType.FreeGoods);
-		numberTo[2] = (float)Scores.GetScores(ScoresType.FastGame);
-		numberTo[3] = (float)Scores.GetScores(ScoresType.FreeTime);
-		if(!easyMode) numberTo[4] = (float)Scores.GetScores(ScoresType.NewCalcLevel);
-		else numberTo[4] = (float)Scores.GetScores(ScoresType.NewCalcLevelNoTime);
-		numberTo[5] = (float)Scores.GetScores(ScoresType.Global);
+		numberTo[0] = Scores.GetScores(ScoresType.Level);
+		numberTo[1] = Scores.GetScores(ScoresType.FreeGoods);
+		numberTo[2] = Scores.GetScores(ScoresType.FastGame);
+		numberTo[3] = Scores.GetScores(ScoresType.FreeTime);
+		if(!easyMode) numberTo[4] = Scores.GetScores(ScoresType.NewCalcLevel);
+		else numberTo[4] = Scores.GetScores(ScoresType.NewCalcLevelNoTime);
+		numberTo[5] = Scores.GetScores(ScoresType.Global);
 		
 		for(int i = 0; i < numberTo.Length; i++) {
 			numbers[i].SetNumber( Mathf.RoundToInt( numberTic[i] ) ); 
