@@ -37,8 +37,8 @@ public class MeshScrollingPingpong : MonoBehaviour
 			meshFilter = GetComponent<MeshFilter>();
 		}
 		mesh = meshFilter.mesh;
-		moveX = new Vector2(1f/(float)countFrameX,0f);
-		moveY = new Vector2(0f,-(1f/(float)countFrameY));
+		moveX = new Vector2(1f/countFrameX,0f);
+		moveY = new Vector2(0f,-(1f/countFrameY));
 		deffaultUV = new Vector2[mesh.uv.Length];
 		frameUV = new Vector2[mesh.uv.Length];
 		for(int i = 0; i < mesh.uv.Length;i++)

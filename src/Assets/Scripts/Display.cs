@@ -63,7 +63,7 @@ public static class Display {
             foreach (Resolution r in resolutions)
             {
 
-                float rAspect = (float)r.width / (float)r.height;
+                float rAspect = (float)r.width / r.height;
 
                 if (rAspect >= ASPECT_MIN && rAspect <= ASPECT_MAX){
                     listByAspect.Add(r);
@@ -123,7 +123,7 @@ public static class Display {
 
 	public static float Width {get{return Screen.width;}}
 	public static float Height {get{return Screen.height;}}
-	public static float Aspect {get{return (float)Screen.width / (float)Screen.height;}}
+	public static float Aspect {get{return (float)Screen.width / Screen.height;}}
 
 
 	public static void UpdateReplaceResolution(){

@@ -57,7 +57,7 @@ public class MGUINumberCollectionLine : MonoBehaviour
 		
 		if(textCenter)
 		{
-			float ff=space*(float)i/2f - space/2f;
+			float ff=space*i/2f - space/2f;
 			for(int j=0;j<listNumbersTransform.Length;j++)
 			{
 				listNumbersTransform[j].localPosition=startPositon + new Vector3(startPositon.x-ff+space*j,0,0);
@@ -68,7 +68,7 @@ public class MGUINumberCollectionLine : MonoBehaviour
 		{
 			if(j<length)
 			{
-				int f=(int)s[j] - 48;
+				int f=s[j] - 48;
 				int n=j;
 				
 				if(toLeft)
