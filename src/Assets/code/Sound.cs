@@ -73,7 +73,7 @@ public class Sound : MonoBehaviour
 
 	public static void Play(SoundBase[] clips)
 	{
-		Sound.Play(ControllerSound._this.soundBase[(int)clips[UnityEngine.Random.Range(0, clips.Length)]], Sound.PAUSE_DEFAULT);
+		Sound.Play(clips[UnityEngine.Random.Range(0, clips.Length)]);
 	}
 
 	public static void Play(AudioClip clip)
@@ -83,7 +83,7 @@ public class Sound : MonoBehaviour
 
 	public static void Play(AudioClip[] clips)
 	{
-		Sound.Play(clips[UnityEngine.Random.Range(0, clips.Length)], Sound.PAUSE_DEFAULT);
+		Sound.Play(clips[UnityEngine.Random.Range(0, clips.Length)]);
 	}
 
 	public static void Play(AudioClip audio, float pause)
